@@ -1,0 +1,6 @@
+public enum Analog {
+	Xbox_Right,
+	Xbox_Left,
+
+	Length
+}

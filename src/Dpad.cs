@@ -1,0 +1,8 @@
+public enum Dpad {
+	Xbox_Left,
+	Xbox_Right,
+	Xbox_Up,
+	Xbox_Down,
+
+	Length
+}

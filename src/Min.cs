@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Min : PropertyAttribute {
+    public float minimum;
+
+    public Min(float min) {
+        minimum = min;
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class PowerupManager : Singleton<PowerupManager> {
+
+	public GameObject PowerupPrefab;
+	public int ActivePowerups;
+	public BoxCollider SpawnRange;
+
+	void Start() {
+		for (int i = 0; i < ActivePowerups; ++i) {
+			SpawnPowerup();
+		}
+	}
+
+	public void PowerupCollected() {
+		SpawnPowerup();
+	}
+
+	void SpawnPowerup() {
+		GameObject go = Instantiate(PowerupPrefab, SpawnRange.RandomPointInBounds(), Quaternion.identity) as GameObject;
+	}
+}

@@ -1,0 +1,6 @@
+public enum Trigger {
+	Xbox_Right,
+	Xbox_Left,
+
+	Length
+}
