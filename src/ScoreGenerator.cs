@@ -103,8 +103,8 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 			Debug.Log(motif.name);
 			yield return StartCoroutine(Singleton<SoundEngine>.Instance.PlayMotif(motif.motif));
 		}
-		PlayerMotifs[leftPlayer].motif.ChangeMode(Key.Scale.LydianD);
-		PlayerMotifs[rightPlayer].motif.ChangeMode(Key.Scale.PhrygianN);
+		PlayerMotifs[leftPlayer].motif.ChangeMode(Key.Scale.Lydian);
+		PlayerMotifs[rightPlayer].motif.ChangeMode(Key.Scale.Phrygian);
 	}
 
 	public void GrabWingsScore()

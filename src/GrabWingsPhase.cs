@@ -1,0 +1,42 @@
+using UnityEngine;
+using System.Collections;
+
+public class GrabWingsPhase : State
+{
+	public int TokensForWings;
+	public Wings WingsPrefab;
+	public float AwardTime;
+
+	public override IEnumerator OnEnter()
+	{
+		foreach (Player p in Singleton<PlayerManager>.Instance.Players)
+		{
+			p.WingTokens = 0;
+		}
+		Singleton<ScoreGenerator>.Instance.GrabWingsScore();
+		Singleton<TokenManager>.Instance.SpawnWingToken();
+		yield break;
+	}
+
+	public void CollectedToken(WingToken w, Player p)
+	{
+		p.WingTokens++;
+		if (p.WingTokens >= TokensForWings)
+		{
+			p.GiveWings((Wings) Instantiate(WingsPrefab, p.WingPosition.position, Quaternion.identity));
+			Singleton<GameManager>.Instance.WingedPlayer = p;
+			Singleton<ScoreGenerator>.Instance.AwardWingsScore();
+			StartCoroutine(awardWings());
+		}
+		else
+		{
+			Singleton<TokenManager>.Instance.SpawnWingToken();
+		}
+	}
+
+	private IEnumerator awardWings()
+	{
+		yield return new WaitForSeconds(AwardTime);
+		yield return StartCoroutine(Machine.SwitchState(Singleton<GameManager>.Instance.grabSun));
+	}
+}
