@@ -111,11 +111,14 @@ public struct Key {
                 pitch += 7;
                 octave--;
             }
-            while (pitch > 7) {
+            while (pitch > 6) {
                 pitch -= 7;
                 octave++;
             }
-            int transposeBy = -(halfSteps[pair.Second] - halfSteps[originalPitch]);
+            int transposeBy = halfSteps[pitch] - halfSteps[originalPitch] + 12 * octave - (pair.First.IntValue - notes[0].IntValue);
+            Note n = pair.First;
+            n.Transpose(transposeBy);
+            notes[i] = n;
         }
     }
 }

@@ -46,6 +46,7 @@ public class MotifCoordinator : Singleton<MotifCoordinator> {
         int offset = a.Fragments[0].Second + 1 - newFragment.First;
         newFragment.First += offset;
         newFragment.Second += offset;
+        newMotif.Fragments.Add(newFragment);
 
         // Restore the motifs to their original keys
         if (keyUp) {

@@ -77,6 +77,7 @@ public class Player : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other) {
 		switch (LayerMask.LayerToName(other.gameObject.layer)) {
 			case "Powerup":
+				other.GetComponent<Powerup>().Collect();
 				break;
 			case "Player":
 				break;

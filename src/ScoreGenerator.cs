@@ -173,6 +173,8 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 		}
 		for (int i = 0; i < sunsPhaseProbs.Length; i++)
 			sunsPhaseProbs[i] = 0f;
+		leftPlayer = -1;
+		rightPlayer = -1;
 		currentScore = new StoppableCoroutine(grabSunScore());
 		StartCoroutine(currentScore);
 	}

@@ -29,8 +29,9 @@ public class SoundEngine : Singleton<SoundEngine> {
 	public IEnumerator PlayMotif(Motif m) {
         foreach (Note n in m.Notes) {
             if (n.Pitch >= 0) {
-                StoppableCoroutine playNoteCoroutine = m.Instrument.PlayNote(n, n.Duration * spb, Channel.Channel0) as StoppableCoroutine;
+                StoppableCoroutine playNoteCoroutine = new StoppableCoroutine(m.Instrument.PlayNote(n, n.Duration * spb, Channel.Channel0));
                 playNoteCoroutine.AddStopCallback(() => {OutputDevice.InstalledDevices[0].SendNoteOff(Channel.Channel0, (Pitch) n.IntValue, 127); });
+                StartCoroutine(playNoteCoroutine);
             }
             yield return new WaitForSeconds(n.Duration * spb);
         }
