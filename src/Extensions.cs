@@ -33,21 +33,21 @@ public static class Extensions {
 	}
 
 	public class HSVColor {
-		public float H, S, V, A;
+		float h, s, v, a;
 
 		/// <param name="h">The hue in degrees.</param>
 		public HSVColor(float h, float s, float v, float a) {
-			H = h;
-			S = s;
-			V = v;
-			A = a;
+			this.h = h;
+			this.s = s;
+			this.v = v;
+			this.a = a;
 		}
 
 		public Color ToRGB() {
-			float sector = (H % 360 + 360) % 360 / 60f;
-			float chroma = V * S;
+			float sector = (h % 360 + 360) % 360 / 60f;
+			float chroma = v * s;
 			float x = chroma * (1 - Mathf.Abs(sector % 2 - 1));
-			float m = V - chroma;
+			float m = v - chroma;
 			float r = 0, g = 0, b = 0;
 			switch ((int) sector) {
 				case 0: r = chroma; g = x; break;
@@ -57,7 +57,7 @@ public static class Extensions {
 				case 4: r = x; b = chroma; break;
 				default: r = chroma; b = x; break;
 			}
-			return new Color(r + m, g + m, b + m, A);
+			return new Color(r + m, g + m, b + m, a);
 		}
 	}
 }

@@ -65,7 +65,7 @@ namespace UnityEngine {
 				for (Type t = clone.GetType(); t != typeof(Object); t = t.BaseType) {
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						Object value = f.GetValue(clone) as Object;
-						if ((object)value != null && clones.ContainsKey(value) && f.Name != "<gameObject>k__BackingField")
+						if ((object)value != null && clones.ContainsKey(value))
 							f.SetValue(clone, clones[value]);
 					}
 				}
@@ -194,8 +194,7 @@ namespace UnityEngine {
 	}
 
 	public class Behaviour : Component {
-		bool isEnabled = true;
-		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
+		public bool enabled { get; set; } = true;
 	}
 
 	public class MonoBehaviour : Behaviour {
