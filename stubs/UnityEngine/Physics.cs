@@ -109,6 +109,7 @@ namespace UnityEngine {
 		// One physics step: bodies move, are pushed out of solid static colliders, and triggers are sent.
 		internal static void Simulate(float dt) {
 			List<Collider2D> all = Colliders(~0);
+			List<Collider2D> walls = all.FindAll(c => !c.isTrigger && !c.HasBody);
 			foreach (Component c in EngineHost.components.ToArray()) {
 				Rigidbody2D body = c as Rigidbody2D;
 				if (body == null || body.isKinematic || !body.gameObject.activeInHierarchy)
@@ -117,9 +118,8 @@ namespace UnityEngine {
 				foreach (Collider2D own in all) {
 					if (own.gameObject != body.gameObject || own.isTrigger)
 						continue;
-					foreach (Collider2D wall in all)
-						if (!wall.isTrigger && !wall.HasBody)
-							PushOut(body, own, wall);
+					foreach (Collider2D wall in walls)
+						PushOut(body, own, wall);
 				}
 			}
 
