@@ -68,7 +68,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 					sunsPhaseProbs[i] = 0.2f;
 				}
 
-				if (!player.HasWings && player.SunTokens == 2 && leftPlayer != i && rightPlayer != i)
+				if (!player.HasWings && player.SunTokens == 2 && leftPlayer != i && rightPlayer != i && (leftPlayer < 0 || rightPlayer < 0))
 				{
 					if (leftPlayer < 0)
 						leftPlayer = i;
@@ -227,6 +227,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 			{
 				Motif frag = dupMotif.ToMotif(dupMotif.GetRandomFragment());
 				yield return StartCoroutine(elaborate(frag, probs, true));
+				yield break;
 			}
 			else
 			{

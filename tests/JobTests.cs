@@ -25,6 +25,23 @@ public class JobTests {
 	[Fact]
 	public void APlayerWhoTouchesEnoughWingTokensGetsWingsFliesAndGrabSunBegins() {
 		Play.ToGrabWings();
+
+		// Each turn of the score plays one player's motif, or a fragment of it, in one form.
+		ScoreGenerator score = ScoreGenerator.Instance;
+		string playing = score.ScoreNotes.text;
+		List<int> turns = new List<int>();
+		for (int frame = 0; frame < 30 / Scene.FrameTime; frame++) {
+			Scene.Wait(Scene.FrameTime);
+			if (score.ScoreNotes.text != playing) {
+				playing = score.ScoreNotes.text;
+				turns.Add(0);
+			}
+			int notes = Play.NotesOn().Count;
+			if (turns.Count > 0)
+				turns[turns.Count - 1] += notes;
+		}
+		Assert.All(turns, notes => Assert.InRange(notes, 1, score.PlayerMotifs[0].motif.Notes.Count));
+
 		Player p = Play.Players[2];
 		for (int i = 1; i <= 3; i++) {
 			Play.Collect<WingToken>(p);
