@@ -35,8 +35,8 @@ public class GameManager : Singleton<GameManager>
 	/// </summary>
 	public void SunBeamHit()
 	{
-		Singleton<PlayerManager>.Instance.PlayerScored(grabSun.LeftShooter);
-		Singleton<PlayerManager>.Instance.PlayerScored(grabSun.RightShooter);
+		PlayerManager.Instance.PlayerScored(grabSun.LeftShooter);
+		PlayerManager.Instance.PlayerScored(grabSun.RightShooter);
 		StartCoroutine(Machine.SwitchState(grabWings));
 	}
 
@@ -45,7 +45,7 @@ public class GameManager : Singleton<GameManager>
 	/// </summary>
 	public void SunBeamMissed()
 	{
-		Singleton<PlayerManager>.Instance.PlayerScored(WingedPlayer);
+		PlayerManager.Instance.PlayerScored(WingedPlayer);
 		StartCoroutine(Machine.SwitchState(grabSun));
 	}
 }

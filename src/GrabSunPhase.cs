@@ -10,14 +10,14 @@ public class GrabSunPhase : State
 
 	public override IEnumerator OnEnter()
 	{
-		foreach (Player p in Singleton<PlayerManager>.Instance.Players)
+		foreach (Player p in PlayerManager.Instance.Players)
 		{
 			p.SunTokens = 0;
 		}
 		LeftShooter = null;
 		RightShooter = null;
-		Singleton<ScoreGenerator>.Instance.GrabSunScore();
-		Singleton<TokenManager>.Instance.SpawnSunToken();
+		ScoreGenerator.Instance.GrabSunScore();
+		TokenManager.Instance.SpawnSunToken();
 		yield break;
 	}
 
@@ -34,17 +34,17 @@ public class GrabSunPhase : State
 
 		if (RightShooter != null)
 		{
-			ShootSunPhase shootSun = Singleton<GameManager>.Instance.shootSun;
+			ShootSunPhase shootSun = GameManager.Instance.shootSun;
 			LeftShooter.transform.position = shootSun.ShooterPosition[0].position;
 			RightShooter.transform.position = shootSun.ShooterPosition[1].position;
 			LeftShooter.SunMovement();
 			RightShooter.SunMovement();
-			shootSun.SetPlayers(LeftShooter, RightShooter, Singleton<GameManager>.Instance.WingedPlayer);
+			shootSun.SetPlayers(LeftShooter, RightShooter, GameManager.Instance.WingedPlayer);
 			StartCoroutine(Machine.SwitchState(shootSun));
 		}
 		else
 		{
-			Singleton<TokenManager>.Instance.SpawnSunToken();
+			TokenManager.Instance.SpawnSunToken();
 		}
 	}
 }

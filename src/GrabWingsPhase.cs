@@ -9,12 +9,12 @@ public class GrabWingsPhase : State
 
 	public override IEnumerator OnEnter()
 	{
-		foreach (Player p in Singleton<PlayerManager>.Instance.Players)
+		foreach (Player p in PlayerManager.Instance.Players)
 		{
 			p.WingTokens = 0;
 		}
-		Singleton<ScoreGenerator>.Instance.GrabWingsScore();
-		Singleton<TokenManager>.Instance.SpawnWingToken();
+		ScoreGenerator.Instance.GrabWingsScore();
+		TokenManager.Instance.SpawnWingToken();
 		yield break;
 	}
 
@@ -24,19 +24,19 @@ public class GrabWingsPhase : State
 		if (p.WingTokens >= TokensForWings)
 		{
 			p.GiveWings((Wings) Instantiate(WingsPrefab, p.WingPosition.position, Quaternion.identity));
-			Singleton<GameManager>.Instance.WingedPlayer = p;
-			Singleton<ScoreGenerator>.Instance.AwardWingsScore();
+			GameManager.Instance.WingedPlayer = p;
+			ScoreGenerator.Instance.AwardWingsScore();
 			StartCoroutine(awardWings());
 		}
 		else
 		{
-			Singleton<TokenManager>.Instance.SpawnWingToken();
+			TokenManager.Instance.SpawnWingToken();
 		}
 	}
 
 	private IEnumerator awardWings()
 	{
 		yield return new WaitForSeconds(AwardTime);
-		yield return StartCoroutine(Machine.SwitchState(Singleton<GameManager>.Instance.grabSun));
+		yield return StartCoroutine(Machine.SwitchState(GameManager.Instance.grabSun));
 	}
 }

@@ -10,8 +10,8 @@ public class MotifCoordinator : Singleton<MotifCoordinator> {
         yield return 0;
         motifColors = new Dictionary<string, Color>();
         motifColors.Add("Default", new Color(0.8f, 0.8f, 0.8f, 1f));
-        for (int i = 0; i < Singleton<PlayerManager>.Instance.Players.Count; i++) {
-            motifColors.Add("Player " + (i + 1), Singleton<PlayerManager>.Instance.Players[i].Visuals.color);
+        for (int i = 0; i < PlayerManager.Instance.Players.Count; i++) {
+            motifColors.Add("Player " + (i + 1), PlayerManager.Instance.Players[i].Visuals.color);
         }
         motifColors.Add("Wings", TokenManager.Instance.WingsTokenPrefab.WingVisual.color);
         motifColors.Add("Sun", TokenManager.Instance.SunTokenPrefab.SunVisual.color);

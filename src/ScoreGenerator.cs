@@ -46,22 +46,22 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 
 	void Update()
 	{
-		if (Singleton<GameManager>.Instance.IsGrabWingsPhase)
+		if (GameManager.Instance.IsGrabWingsPhase)
 		{
-			for (int i = 0; i < Singleton<PlayerManager>.Instance.Players.Count; i++)
+			for (int i = 0; i < PlayerManager.Instance.Players.Count; i++)
 			{
-				Player player = Singleton<PlayerManager>.Instance.Players[i];
+				Player player = PlayerManager.Instance.Players[i];
 				if (player.WingTokens > 0 && duplicatedPlayerMotifs[i].Instrument != WingsMotif.Instrument)
 				{
 					duplicatedPlayerMotifs[i].ChangeInstrument(WingsMotif.Instrument);
 				}
 			}
 		}
-		else if (Singleton<GameManager>.Instance.IsGrabSunsPhase)
+		else if (GameManager.Instance.IsGrabSunsPhase)
 		{
-			for (int i = 0; i < Singleton<PlayerManager>.Instance.Players.Count; i++)
+			for (int i = 0; i < PlayerManager.Instance.Players.Count; i++)
 			{
-				Player player = Singleton<PlayerManager>.Instance.Players[i];
+				Player player = PlayerManager.Instance.Players[i];
 				if (!player.HasWings && player.SunTokens > 0 && duplicatedPlayerMotifs[i].Instrument != SunMotif.Instrument)
 				{
 					duplicatedPlayerMotifs[i].ChangeInstrument(SunMotif.Instrument);
@@ -75,11 +75,11 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 					else if (rightPlayer < 0)
 						rightPlayer = i;
 					Debug.Log("Sun thing");
-					duplicatedPlayerMotifs[i] = Singleton<MotifCoordinator>.Instance.Combine(duplicatedPlayerMotifs[i], SunMotif.motif, false);
+					duplicatedPlayerMotifs[i] = MotifCoordinator.Instance.Combine(duplicatedPlayerMotifs[i], SunMotif.motif, false);
 				}
 			}
 		}
-		else if (Singleton<GameManager>.Instance.IsShootSunPhase)
+		else if (GameManager.Instance.IsShootSunPhase)
 		{
 
 		}
@@ -101,7 +101,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 		foreach (MotifBuilder motif in PlayerMotifs)
 		{
 			Debug.Log(motif.name);
-			yield return StartCoroutine(Singleton<SoundEngine>.Instance.PlayMotif(motif.motif));
+			yield return StartCoroutine(SoundEngine.Instance.PlayMotif(motif.motif));
 		}
 		PlayerMotifs[leftPlayer].motif.ChangeMode(Key.Scale.Lydian);
 		PlayerMotifs[rightPlayer].motif.ChangeMode(Key.Scale.Phrygian);
@@ -113,7 +113,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 		{
 			currentScore.Stop();
 			StopAllCoroutines();
-			Singleton<SoundEngine>.Instance.Interrupt();
+			SoundEngine.Instance.Interrupt();
 		}
 		currentScore = new StoppableCoroutine(grabWingsScore());
 		StartCoroutine(currentScore);
@@ -136,7 +136,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 			while (rand == oldRand);
 
 			ScoreNotes.text = duplicatedPlayerMotifs[rand].Name;
-			ScoreNotes.color = Singleton<MotifCoordinator>.Instance.GetMotifColor(ScoreNotes.text);
+			ScoreNotes.color = MotifCoordinator.Instance.GetMotifColor(ScoreNotes.text);
 
 			yield return StartCoroutine(elaborate(duplicatedPlayerMotifs[rand], player_grabWingsPhase));
 
@@ -150,7 +150,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 		{
 			currentScore.Stop();
 			StopAllCoroutines();
-			Singleton<SoundEngine>.Instance.Interrupt();
+			SoundEngine.Instance.Interrupt();
 		}
 		currentScore = new StoppableCoroutine(awardWingsScore());
 		StartCoroutine(currentScore);
@@ -159,8 +159,8 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 	private IEnumerator awardWingsScore()
 	{
 		ScoreNotes.text = WingsMotif.name;
-		ScoreNotes.color = Singleton<MotifCoordinator>.Instance.GetMotifColor(ScoreNotes.text);
-		yield return StartCoroutine(Singleton<SoundEngine>.Instance.PlayMotif(WingsMotif.motif));
+		ScoreNotes.color = MotifCoordinator.Instance.GetMotifColor(ScoreNotes.text);
+		yield return StartCoroutine(SoundEngine.Instance.PlayMotif(WingsMotif.motif));
 	}
 
 	public void GrabSunScore()
@@ -169,7 +169,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 		{
 			currentScore.Stop();
 			StopAllCoroutines();
-			Singleton<SoundEngine>.Instance.Interrupt();
+			SoundEngine.Instance.Interrupt();
 		}
 		for (int i = 0; i < sunsPhaseProbs.Length; i++)
 			sunsPhaseProbs[i] = 0f;
@@ -181,8 +181,8 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 
 	private IEnumerator grabSunScore()
 	{
-		int wingedIndex = Singleton<PlayerManager>.Instance.Players.IndexOf(Singleton<GameManager>.Instance.WingedPlayer);
-		wingCombinedMotif = Singleton<MotifCoordinator>.Instance.Combine(duplicatedPlayerMotifs[wingedIndex], new Motif(WingsMotif.motif), false);
+		int wingedIndex = PlayerManager.Instance.Players.IndexOf(GameManager.Instance.WingedPlayer);
+		wingCombinedMotif = MotifCoordinator.Instance.Combine(duplicatedPlayerMotifs[wingedIndex], new Motif(WingsMotif.motif), false);
 
 		while (true)
 		{
@@ -194,7 +194,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 				if (rand < prob)
 				{
 					ScoreNotes.text = duplicatedPlayerMotifs[i].Name;
-					ScoreNotes.color = Singleton<MotifCoordinator>.Instance.GetMotifColor(ScoreNotes.text);
+					ScoreNotes.color = MotifCoordinator.Instance.GetMotifColor(ScoreNotes.text);
 
 					yield return StartCoroutine(elaborate(duplicatedPlayerMotifs[i], player_grabSunPhase));
 					break;
@@ -203,7 +203,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 			if (rand >= prob)
 			{
 				ScoreNotes.text = wingCombinedMotif.Name;
-				ScoreNotes.color = Singleton<MotifCoordinator>.Instance.GetMotifColor(ScoreNotes.text);
+				ScoreNotes.color = MotifCoordinator.Instance.GetMotifColor(ScoreNotes.text);
 
 				yield return StartCoroutine(elaborate(wingCombinedMotif, wingCombination_grabSunPhase));
 			}
@@ -241,7 +241,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 		{
 			Debug.Log("Change keys!");
 			dupMotif.Transpose(Random.Range(-5, 5));
-			yield return StartCoroutine(Singleton<SoundEngine>.Instance.PlayMotif(dupMotif));
+			yield return StartCoroutine(SoundEngine.Instance.PlayMotif(dupMotif));
 			yield break;
 		}
 		rand -= probs[2];
@@ -255,14 +255,14 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 			}
 
 			dupMotif.ChangeMode(newMode);
-			yield return StartCoroutine(Singleton<SoundEngine>.Instance.PlayMotif(dupMotif));
+			yield return StartCoroutine(SoundEngine.Instance.PlayMotif(dupMotif));
 
 			yield break;
 		}
 		rand -= probs[3];
 		if (rand < probs[4])
 		{
-			yield return StartCoroutine(Singleton<SoundEngine>.Instance.PlayMotif(dupMotif));
+			yield return StartCoroutine(SoundEngine.Instance.PlayMotif(dupMotif));
 		}
 
 		yield break;
@@ -274,12 +274,12 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 		{
 			currentScore.Stop();
 			StopAllCoroutines();
-			Singleton<SoundEngine>.Instance.Interrupt();
+			SoundEngine.Instance.Interrupt();
 		}
 		currentScore = new StoppableCoroutine(shootSunScore());
 		StartCoroutine(currentScore);
 		ScoreNotes.text = "Overlaps";
-		ScoreNotes.color = Singleton<MotifCoordinator>.Instance.GetMotifColor(ScoreNotes.text);
+		ScoreNotes.color = MotifCoordinator.Instance.GetMotifColor(ScoreNotes.text);
 	}
 
 	private IEnumerator shootSunScore()
@@ -293,26 +293,26 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 			if (rand < 0.25f)
 			{
 				mutateMotif(duplicatedPlayerMotifs[leftPlayer]);
-				combinations = Singleton<MotifCoordinator>.Instance.Overlap(wingCombinedMotif, duplicatedPlayerMotifs[leftPlayer], Random.value > 0.5f);
+				combinations = MotifCoordinator.Instance.Overlap(wingCombinedMotif, duplicatedPlayerMotifs[leftPlayer], Random.value > 0.5f);
 			}
 			else if (rand < 0.5f)
 			{
 				mutateMotif(duplicatedPlayerMotifs[rightPlayer]);
-				combinations = Singleton<MotifCoordinator>.Instance.Overlap(wingCombinedMotif, duplicatedPlayerMotifs[rightPlayer], Random.value > 0.5f);
+				combinations = MotifCoordinator.Instance.Overlap(wingCombinedMotif, duplicatedPlayerMotifs[rightPlayer], Random.value > 0.5f);
 			}
 			else if (rand < 0.75f)
 			{
 				mutateMotif(duplicatedPlayerMotifs[leftPlayer]);
-				combinations = Singleton<MotifCoordinator>.Instance.Overlap(duplicatedPlayerMotifs[leftPlayer], wingCombinedMotif, Random.value > 0.5f);
+				combinations = MotifCoordinator.Instance.Overlap(duplicatedPlayerMotifs[leftPlayer], wingCombinedMotif, Random.value > 0.5f);
 			}
 			else
 			{
 				mutateMotif(duplicatedPlayerMotifs[rightPlayer]);
-				combinations = Singleton<MotifCoordinator>.Instance.Overlap(duplicatedPlayerMotifs[rightPlayer], wingCombinedMotif, Random.value > 0.5f);
+				combinations = MotifCoordinator.Instance.Overlap(duplicatedPlayerMotifs[rightPlayer], wingCombinedMotif, Random.value > 0.5f);
 			}
 
-			StartCoroutine(Singleton<SoundEngine>.Instance.PlayMotif(combinations[0]));
-			yield return StartCoroutine(Singleton<SoundEngine>.Instance.PlayMotif(combinations[1]));
+			StartCoroutine(SoundEngine.Instance.PlayMotif(combinations[0]));
+			yield return StartCoroutine(SoundEngine.Instance.PlayMotif(combinations[1]));
 		}
 	}
 
@@ -349,7 +349,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 		{
 			currentScore.Stop();
 			StopAllCoroutines();
-			Singleton<SoundEngine>.Instance.Interrupt();
+			SoundEngine.Instance.Interrupt();
 		}
 		currentScore = new StoppableCoroutine(shootingSunScore(hit));
 		StartCoroutine(currentScore);
@@ -364,9 +364,9 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 			dupSun.ChangeMode(Key.Scale.Minor);
 
 		ScoreNotes.text = SunMotif.name;
-		ScoreNotes.color = Singleton<MotifCoordinator>.Instance.GetMotifColor(ScoreNotes.text);
+		ScoreNotes.color = MotifCoordinator.Instance.GetMotifColor(ScoreNotes.text);
 
-		yield return StartCoroutine(Singleton<SoundEngine>.Instance.PlayMotif(dupSun));
+		yield return StartCoroutine(SoundEngine.Instance.PlayMotif(dupSun));
 	}
 
 	private IEnumerator sequence(Motif motif, int steps)
@@ -402,7 +402,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 
 			motif.ChangeKey(curKey);
 
-			yield return StartCoroutine(Singleton<SoundEngine>.Instance.PlayMotif(motif));
+			yield return StartCoroutine(SoundEngine.Instance.PlayMotif(motif));
 			i++;
 		}
 	}

@@ -36,7 +36,7 @@ public class ShootSunPhase : State
 		leftLocked = false;
 		rightLocked = false;
 
-		Singleton<ScoreGenerator>.Instance.ShootSunScore();
+		ScoreGenerator.Instance.ShootSunScore();
 	}
 	
 	public override void OnUpdate()
@@ -68,11 +68,11 @@ public class ShootSunPhase : State
 		{
 			StartCoroutine(winged.Wings.Melt());
 			winged.DropWings();
-			Singleton<ScoreGenerator>.Instance.ShootingSunScore(true);
+			ScoreGenerator.Instance.ShootingSunScore(true);
 		}
 		else
 		{
-			Singleton<ScoreGenerator>.Instance.ShootingSunScore(false);		
+			ScoreGenerator.Instance.ShootingSunScore(false);		
 		}
 
 		yield return StartCoroutine(ShootSunRay());
@@ -136,11 +136,11 @@ public class ShootSunPhase : State
 
 		if (meltedWings)
 		{
-			Singleton<GameManager>.Instance.SunBeamHit();
+			GameManager.Instance.SunBeamHit();
 		}
 		else
 		{
-			Singleton<GameManager>.Instance.SunBeamMissed();
+			GameManager.Instance.SunBeamMissed();
 		}
 	}
 

@@ -14,7 +14,7 @@ public class StartupPhase : State
 
 		yield return StartCoroutine(LerpUtility.LerpColor(TitleText, TitleText.color.Transparent(), TitleText.color.Opaque(), new Timer(2f, false), LerpUtility.HemiSpherical));
 		
-		Singleton<ScoreGenerator>.Instance.StartupScore();
+		ScoreGenerator.Instance.StartupScore();
 
 		yield return new WaitForSeconds(33f);
 		

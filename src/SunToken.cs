@@ -34,7 +34,7 @@ public class SunToken : MonoBehaviour
 	{
 		collider2D.enabled = false;
 
-		Singleton<TokenManager>.Instance.CollectSunToken(this, p);
+		TokenManager.Instance.CollectSunToken(this, p);
 		
 		StartCoroutine(shrink());
 	}

@@ -53,11 +53,11 @@ public class TokenManager : Singleton<TokenManager>
 
 	public void CollectSunToken(SunToken s, Player p)
 	{
-		Singleton<GameManager>.Instance.grabSun.CollectedToken(s, p);
+		GameManager.Instance.grabSun.CollectedToken(s, p);
 	}
 
 	public void CollectWingToken(WingToken w, Player p)
 	{
-		Singleton<GameManager>.Instance.grabWings.CollectedToken(w, p);
+		GameManager.Instance.grabWings.CollectedToken(w, p);
 	}
 }

@@ -48,7 +48,7 @@ public class WingToken : MonoBehaviour
 	{
 		collider2D.enabled = false;
 
-		Singleton<TokenManager>.Instance.CollectWingToken(this, p);
+		TokenManager.Instance.CollectWingToken(this, p);
 
 		Deactivate();
 	}
