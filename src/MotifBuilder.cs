@@ -80,11 +80,11 @@ public class MotifBuilder : MonoBehaviour {
 	}
 
 	public void IncreaseMotifMode() {
-		motif.ChangeMode((Key.Scale) (motif.Key.Mode + 1));
+		motif.ChangeMode(motif.Key.Mode + 1);
 	}
 
 	public void DecreaseMotifMode() {
-		motif.ChangeMode((Key.Scale) (motif.Key.Mode - 1));
+		motif.ChangeMode(motif.Key.Mode - 1);
 	}
 
 }

@@ -17,6 +17,6 @@ public class PowerupManager : Singleton<PowerupManager> {
 	}
 
 	void SpawnPowerup() {
-		GameObject go = Instantiate(PowerupPrefab, SpawnRange.RandomPointInBounds(), Quaternion.identity) as GameObject;
+		Instantiate(PowerupPrefab, SpawnRange.RandomPointInBounds(), Quaternion.identity);
 	}
 }

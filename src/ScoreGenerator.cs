@@ -381,9 +381,7 @@ public class ScoreGenerator : Singleton<ScoreGenerator>
 			int stepIndex = (int) Mathf.Sign(steps) * i;
 
 			//Finding proper number of halfsteps to modulate by
-			int halfIndex = stepIndex;
-
-			halfIndex = (halfIndex + halfSteps.Length * i) % halfSteps.Length;
+			int halfIndex = (stepIndex + halfSteps.Length * i) % halfSteps.Length;
 
 			int halfs = halfSteps[halfIndex] + (stepIndex / 8) * 12;
                
