@@ -5,7 +5,7 @@ using UnityEngine;
 using XInputDotNetPure;
 using Xunit;
 
-public class JobTests {
+public class GameTests {
 
 	[Fact]
 	public void StartupFadesTheTitleInPlaysEachPlayersMotifFadesItOutAndGrabWingsBegins() {
